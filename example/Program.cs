@@ -1,0 +1,87 @@
+// The start: plays the game as the Unity player would, with commands from standard input, one a line:
+// wait S, hold S (Space held), click TEXT (the mouse on a button; alone: on empty screen), type TEXT (into the text field).
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+	static int pLogged;
+	static string pShown = "";
+	static float pShownAt = -1;
+
+	public static void Main()
+	{
+		Start();
+		string nLine;
+		while ((nLine = Console.ReadLine()) != null)
+		{
+			Do(nLine);
+		}
+	}
+
+	public static void Start()
+	{
+		Levels.Register();
+		Player.LoadLevel("Titles");
+	}
+
+	public static void Do(string nLine)
+	{
+		string[] n = nLine.Trim().Split(' ', 2);
+		string nArg = n.Length > 1 ? n[1] : "";
+		switch (n[0])
+		{
+			case "wait":
+			case "hold":
+				Input.gSpace = n[0] == "hold";
+				for (int i = (int)Math.Round(float.Parse(nArg, CultureInfo.InvariantCulture) / Time.deltaTime); i > 0; i--)
+				{
+					Frame();
+				}
+				Input.gSpace = false;
+				break;
+			case "click":
+				GUI.gClick = nArg;
+				Input.gMouse = true;
+				Frame();
+				Input.gMouse = false;
+				break;
+			case "type":
+				GUI.gTyped = nArg;
+				break;
+			default:
+				Console.WriteLine("? wait S, hold S, click TEXT, type TEXT");
+				break;
+		}
+		Show(true);
+	}
+
+	static void Frame()
+	{
+		Player.Frame();
+		Show(false);
+	}
+
+	// the console's new lines, then the screen when it has changed, at most once a game second unless nNow
+	static void Show(bool nNow)
+	{
+		for (; pLogged < Player.gConsole.Count; pLogged++)
+		{
+			Console.WriteLine("console: " + Player.gConsole[pLogged]);
+		}
+		string nScreen = string.Format(CultureInfo.InvariantCulture, "== {0:0.00} s, {1}x{2}, {3} ==\n", Time.time, Screen.width, Screen.height, QualitySettings.currentLevel);
+		if (goodyScript.gGoodObj)
+		{
+			Transform t = goodyScript.gGoodObj.transform;
+			nScreen += string.Format(CultureInfo.InvariantCulture, "view: ship at {0} heading {1:0}{2}\n", t.position, t.rotation.eulerAngles.y, goodyScript.gGoody.gColEffect.enabled ? ", noise" : "");
+		}
+		nScreen += Player.gScreen;
+		if (nScreen.Substring(nScreen.IndexOf('\n')) != pShown && (nNow || Time.time - pShownAt >= 1))
+		{
+			Console.WriteLine(nScreen);
+			pShown = nScreen.Substring(nScreen.IndexOf('\n'));
+			pShownAt = Time.time;
+		}
+	}
+}
