@@ -10,7 +10,7 @@ public static class Levels
 		Player.gLevels["A1"] = Site;
 		Player.gLevels["Site2"] = Site;
 		Physics.gravity = new Vector3(0, -100, 0);	// the game's gravity: a mine holds its height with 2 a frame
-		Player.gGround = p => p.x > -40 && p.x < -20 && p.z > -10 && p.z < 10 ? -10 : 0;	// the lava pit beside the start
+		Player.gGround = p => p.x > -45 && p.x < -20 && p.z > -20 && p.z < 20 ? -10 : 0;	// the lava pit beside the start
 	}
 
 	static void Titles()

@@ -75,6 +75,11 @@ public static class Program
 		{
 			Transform t = goodyScript.gGoodObj.transform;
 			nScreen += string.Format(CultureInfo.InvariantCulture, "view: ship at {0} heading {1:0}{2}\n", t.position, t.rotation.eulerAngles.y, goodyScript.gGoody.gColEffect.enabled ? ", noise" : "");
+			foreach (BaddyScript b in Player.Find<BaddyScript>())
+			{
+				Vector3 d = b.transform.position - t.position;
+				if (d.magnitude < 40) nScreen += string.Format(CultureInfo.InvariantCulture, "view: {0} {1:0} away, heading {2:0}\n", b.gameObject.name, d.magnitude, (Math.Atan2(d.x, d.z) * 180 / Math.PI + 360) % 360);
+			}
 		}
 		nScreen += Player.gScreen;
 		if (nScreen.Substring(nScreen.IndexOf('\n')) != pShown && (nNow || Time.time - pShownAt >= 1))
