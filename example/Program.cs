@@ -9,10 +9,12 @@ public static class Program
 	static int pLogged;
 	static string pShown = "";
 	static float pShownAt = -1;
+	static System.Diagnostics.Stopwatch pClock;	// paces the frames in real time when playing from the console
 
 	public static void Main()
 	{
 		Start();
+		pClock = System.Diagnostics.Stopwatch.StartNew();
 		string nLine;
 		while ((nLine = Console.ReadLine()) != null)
 		{
@@ -60,6 +62,10 @@ public static class Program
 	static void Frame()
 	{
 		Player.Frame();
+		while (pClock != null && pClock.Elapsed.TotalSeconds < Time.time)
+		{
+			System.Threading.Thread.Sleep(1);
+		}
 		Show(false);
 	}
 

@@ -170,9 +170,11 @@ namespace UnityEngine
 			Label(nRect, "(" + nTexture.name + " " + (int)nRect.width + "x" + (int)nRect.height + ")");
 		}
 
+		// what was typed replaces the field's text once; the script keeps it from then on
 		public static string TextField(Rect nRect, string nText)
 		{
 			nText = gTyped ?? nText;
+			gTyped = null;
 			Label(nRect, "[" + nText + "_]");
 			return nText;
 		}

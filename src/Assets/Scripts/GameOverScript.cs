@@ -133,7 +133,7 @@ public class GameOverScript : MonoBehaviour {
 		u.AddField("game", t);
 		u.AddField("nickname", pName);
 		if (goodyScript.gScore != goodyScript.gOldScore * 7.21287f) {
-			goodyScript.gScore = (int)(goodyScript.gOldScore * 7.21287f);
+			goodyScript.gScore = Mathf.RoundToInt(goodyScript.gOldScore * 7.21287f);
 		}
 		u.AddField("score", goodyScript.gScore);
 		pDownload = new WWW("http://www.melvatro.com/scoreboard.php?game=" + t + "&nickname=" + WWW.EscapeURL(pName ?? "") + "&score=" + goodyScript.gScore);
