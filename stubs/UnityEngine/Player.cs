@@ -113,7 +113,7 @@ namespace UnityEngine
 				{
 					using (HttpClient nClient = new HttpClient()) return await nClient.GetStringAsync(nUrl);
 				}
-				catch (HttpRequestException)
+				catch (Exception)
 				{
 					return "";
 				}
