@@ -88,10 +88,11 @@ public static class Program
 			}
 		}
 		nScreen += Player.gScreen;
-		if (nScreen.Substring(nScreen.IndexOf('\n')) != pShown && (nNow || Time.time - pShownAt >= 1))
+		string nShown = nScreen.Substring(nScreen.IndexOf('\n'));	// all but the time
+		if (nShown != pShown && (nNow || Time.time - pShownAt >= 1))
 		{
 			Console.WriteLine(nScreen);
-			pShown = nScreen.Substring(nScreen.IndexOf('\n'));
+			pShown = nShown;
 			pShownAt = Time.time;
 		}
 	}

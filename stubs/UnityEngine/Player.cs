@@ -256,7 +256,7 @@ namespace UnityEngine
 			nStarting.ForEach(c => Call(c, "Start"));
 			List<MonoBehaviour> nScripts = Find<MonoBehaviour>();
 			nScripts.ForEach(c => Call(c, "FixedUpdate"));
-			Physics(Time.deltaTime);
+			Simulate(Time.deltaTime);
 			nScripts.ForEach(c => Call(c, "Update"));
 			nScripts.ForEach(c => Call(c, "LateUpdate"));
 			nScripts.ForEach(c => Call(c, "OnGUI"));	// the input event
@@ -296,11 +296,11 @@ namespace UnityEngine
 		}
 
 		// moves the rigidbodies (gravity, the ground, at most 7 rad/s of spin), then sends OnTriggerEnter
-		static void Physics(float nFrame)
+		static void Simulate(float nFrame)
 		{
 			foreach (Rigidbody b in Find<Rigidbody>())
 			{
-				b.velocity += UnityEngine.Physics.gravity * nFrame;
+				b.velocity += Physics.gravity * nFrame;
 				if (b.angularVelocity.magnitude > 7) b.angularVelocity = b.angularVelocity.normalized * 7;
 				Vector3 p = b.transform.position + b.velocity * nFrame;
 				float nGround = gGround(p);
