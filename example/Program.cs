@@ -76,6 +76,7 @@ public static class Program
 		{
 			Console.WriteLine("console: " + Player.gConsole[pLogged]);
 		}
+		if (!nNow && Time.time - pShownAt < 1) return;
 		string nScreen = string.Format(CultureInfo.InvariantCulture, "== {0:0.00} s, {1}x{2}, {3} ==\n", Time.time, Screen.width, Screen.height, QualitySettings.currentLevel);
 		if (goodyScript.gGoodObj)
 		{
@@ -89,7 +90,7 @@ public static class Program
 		}
 		nScreen += Player.gScreen;
 		string nShown = nScreen.Substring(nScreen.IndexOf('\n'));	// all but the time
-		if (nShown != pShown && (nNow || Time.time - pShownAt >= 1))
+		if (nShown != pShown)
 		{
 			Console.WriteLine(nScreen);
 			pShown = nShown;
