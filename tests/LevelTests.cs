@@ -145,6 +145,17 @@ public class LevelTests
 		List<BadJellyScript> nJellies = Player.Find<BadJellyScript>();
 		Assert.Equal(16, nJellies.Count);
 		Assert.DoesNotContain(nJellies, j => System.Array.Exists(w.gSpawnPoints, p => Distance(p, j) < 0.1f));
+		// far from the ship a jellybird keeps a heading for a while
+		System.Reflection.FieldInfo nDir = typeof(BadJellyScript).GetField("pDir", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		BadJellyScript nFar = nJellies[0];
+		int nKept = 0;
+		for (int i = 0; i < 10; i++)
+		{
+			object d = nDir.GetValue(nFar);
+			Program.Do("wait 0.02");
+			nKept += d.Equals(nDir.GetValue(nFar)) ? 1 : 0;
+		}
+		Assert.InRange(nKept, 1, 10);
 		string[] nNews = { "Be careful, we detect something mechanical nearby.", "Day: 3", "We're Under Attack!" };
 		for (int nDay = 2; nDay <= 4; nDay++)
 		{

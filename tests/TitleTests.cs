@@ -84,6 +84,13 @@ public class TitleTests
 		Menu("Setup", "Resolution", "1024x768");
 		Assert.Equal(768, Screen.height);
 		Menu("Setup", "Resolution", "800x600");
+
+		// a display lists each size once for every refresh rate
+		Resolution[] nModes = Screen.resolutions;
+		Screen.resolutions = System.Array.ConvertAll(new int[7], i => nModes[0]);
+		Menu("Setup", "Resolution");
+		Screen.resolutions = nModes;
+		Assert.Equal("[640x480][Back]", Buttons());
 	}
 
 	[Fact]

@@ -45,7 +45,7 @@ public partial class BadJellyScript : MonoBehaviour {
 
 		if (pHowLong > pNextMove) {
 			pHowLong = 0;
-			pNextMove = Random.Range(0,1);
+			pNextMove = Random.Range(0f,1f);
 			Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
 			if (new Vector3(t.x, 0, t.z).magnitude < gAlertValue) {
 				if(gVirgin) {

@@ -257,7 +257,7 @@ public class TitleScript : MonoBehaviour {
 			string compare = ""+resolutions[i].width+"x"+resolutions[i].height;
 			for (int k = 0; k < options.Length; k++)
 			{
-				if (compare == options[k])
+				if (compare == options[k] && System.Array.IndexOf(indexarray, k, 0, j) < 0)
 				{
 				    indexarray[j] = k;
 					j++;	
