@@ -74,42 +74,41 @@ public class GameOverScript : MonoBehaviour {
 	void OnGUI() {
 		GUI.skin = gGuiSkin;
 		
-		Rect t = new Rect(Screen.width * 0.025f, Screen.height * 0.05f, Screen.width * 0.2f, Screen.height * 0.9f);
-		GUI.Label(t, pLeftText);
-		Rect u = new Rect(Screen.width * 0.775f, Screen.height * 0.05f, Screen.width * 0.2f, Screen.height * 0.9f);
-		GUI.Label(u, pRightText);
+		Rect leftRect = new Rect(Screen.width * 0.025f, Screen.height * 0.05f, Screen.width * 0.2f, Screen.height * 0.9f);
+		GUI.Label(leftRect, pLeftText);
+		Rect rightRect = new Rect(Screen.width * 0.775f, Screen.height * 0.05f, Screen.width * 0.2f, Screen.height * 0.9f);
+		GUI.Label(rightRect, pRightText);
 		
-		Rect s = new Rect(Screen.width * 0.2f, Screen.height * 0.05f, Screen.width * 0.6f, Screen.height * 0.66f);
-		GUI.DrawTexture(s,gGameOverTex);
+		Rect gameOverRect = new Rect(Screen.width * 0.2f, Screen.height * 0.05f, Screen.width * 0.6f, Screen.height * 0.66f);
+		GUI.DrawTexture(gameOverRect,gGameOverTex);
 		
-		int j = Screen.height - pOptions.Length * 32;
-		int z = Screen.width /5;
+		int buttonY = Screen.height - pOptions.Length * 32;
+		int buttonWidth = Screen.width /5;
 		
 		if (pState == "NotSubmitting") {
 			GUI.SetNextControlName("MyTextField");
-			pName = GUI.TextField (new Rect(Screen.width/2 - z/2, j - 32, z, 32), pName);
+			pName = GUI.TextField (new Rect(Screen.width/2 - buttonWidth/2, buttonY - 32, buttonWidth, 32), pName);
 			GUI.FocusControl("MyTextField");
 		}
 		
 		if (pState == "Done") {
-			Rect u2 = new Rect(Screen.width * 0.25f, Screen.height * 0.5f, Screen.width * 0.5f, Screen.height * 0.4f);
-			GUI.Label(u2, pHighScores);
+			Rect scoresRect = new Rect(Screen.width * 0.25f, Screen.height * 0.5f, Screen.width * 0.5f, Screen.height * 0.4f);
+			GUI.Label(scoresRect, pHighScores);
 		}
 		
 		if (pOptions.Length > 0) {
 			for (int i=0;i<pOptions.Length;i++) {
-				Rect r = new Rect(Screen.width /2 - z/2, j, z, 32);
-				if (GUI.Button(r, pOptions[i])) {	//button support for pointey people
+				Rect buttonRect = new Rect(Screen.width /2 - buttonWidth/2, buttonY, buttonWidth, 32);
+				if (GUI.Button(buttonRect, pOptions[i])) {	//button support for pointey people
 					ExecuteChoice(pOptions[i]);
 				}
 				if ((int)pTime == i) {				//glow for accessibility
-					Rect r2 = new Rect(Screen.width /2 - z/2, j, z, 32);
-					GUI.Label(r2, pOptions[i], "ActiveButton");
+					GUI.Label(buttonRect, pOptions[i], "ActiveButton");
 				}
-				j += 32;
+				buttonY += 32;
 			}
-			Rect r3 = new Rect(0, 0, Screen.width, Screen.height);  //screen reader support for single switch user
-			if (GUI.Button(r3, "", "nothing") || Input.GetKey(KeyCode.Space)) {	//if noButton and accessibility software there.
+			Rect screenRect = new Rect(0, 0, Screen.width, Screen.height);  //screen reader support for single switch user
+			if (GUI.Button(screenRect, "", "nothing") || Input.GetKey(KeyCode.Space)) {	//if noButton and accessibility software there.
 				if (pOptions.Length > (int)pTime) {
 					ExecuteChoice(pOptions[(int)pTime]);
 				}
@@ -128,15 +127,15 @@ public class GameOverScript : MonoBehaviour {
 	
 	void SubmitScores() {
 		PlayerPrefs.SetString("ZogansLogName", pName);
-		string t = "zoganslog";	//short game name from www.melvatro.com
-		WWWForm u = new WWWForm();
-		u.AddField("game", t);
-		u.AddField("nickname", pName);
+		string gameName = "zoganslog";	//short game name from www.melvatro.com
+		WWWForm form = new WWWForm();
+		form.AddField("game", gameName);
+		form.AddField("nickname", pName);
 		if (goodyScript.gScore != goodyScript.gOldScore * 7.21287f) {
 			goodyScript.gScore = Mathf.RoundToInt(goodyScript.gOldScore * 7.21287f);
 		}
-		u.AddField("score", goodyScript.gScore);
-		pDownload = new WWW("http://www.melvatro.com/scoreboard.php?game=" + t + "&nickname=" + WWW.EscapeURL(pName ?? "") + "&score=" + goodyScript.gScore);
+		form.AddField("score", goodyScript.gScore);
+		pDownload = new WWW("http://www.melvatro.com/scoreboard.php?game=" + gameName + "&nickname=" + WWW.EscapeURL(pName ?? "") + "&score=" + goodyScript.gScore);
 		pState = "Waiting";
 		pOptions = new string[] {"Re-Play"}; //disallow another submission without restart
 	}

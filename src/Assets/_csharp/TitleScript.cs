@@ -65,21 +65,19 @@ public class TitleScript : MonoBehaviour {
 		GUI.DrawTexture(theTitleRect, gTitleTex);
 		
 		int start_y = Screen.height - pOptions.Length*32;
-		int start_x = Screen.width/5;
+		int button_width = Screen.width/5;
 		
 		/* draw the high-lighted menu */
 		for (int i=0; i<pOptions.Length; i++)
 		{
 			Rect theButtonRect;
-			theButtonRect = new Rect (Screen.width/2-start_x/2,start_y,start_x,32);
+			theButtonRect = new Rect (Screen.width/2-button_width/2,start_y,button_width,32);
 			if (GUI.Button (theButtonRect,pOptions[i]) ){
 				ExecuteChoice(pOptions[i]);
 			}			
 			if ((int)pTime == i)
 			{
-				Rect theButtonRectLabel;
-				theButtonRectLabel = new Rect (Screen.width/2-start_x/2,start_y,start_x,32);
-				GUI.Label (theButtonRectLabel ,pOptions[i], "ActiveButton");
+				GUI.Label (theButtonRect ,pOptions[i], "ActiveButton");
 			}
 			
 			start_y+=32;
