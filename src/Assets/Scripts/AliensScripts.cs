@@ -34,10 +34,9 @@ public partial class BadJellyScript : MonoBehaviour {
 		//apply gravity, air friction and decide steering direction
 		fly(dt);
 		//rock back and forth a bit whilst falling:
-		Transform m = gMyModel;
-		m.Rotate(new Vector3(0, 90 * dt, 0), Space.Self);
-		float s = 6 + Mathf.Sin(pUndulate) * 2;
-		m.localScale = new Vector3(s, 8, s);
+		gMyModel.Rotate(new Vector3(0, 90 * dt, 0), Space.Self);
+		float width = 6 + Mathf.Sin(pUndulate) * 2;
+		gMyModel.localScale = new Vector3(width, 8, width);
 	}
 	
 	void fly(float nFrame) {
@@ -46,15 +45,15 @@ public partial class BadJellyScript : MonoBehaviour {
 		if (pHowLong > pNextMove) {
 			pHowLong = 0;
 			pNextMove = Random.Range(0f,1f);
-			Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
-			if (new Vector3(t.x, 0, t.z).magnitude < gAlertValue) {
+			Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
+			if (new Vector3(toShip.x, 0, toShip.z).magnitude < gAlertValue) {
 				if(gVirgin) {
 					gVirgin = false;
 					goodyScript.Feedback("Hostile life forms detected.");
 				}
-				t.Normalize();
-				t *= gThrustValue;
-				pDir = t;
+				toShip.Normalize();
+				toShip *= gThrustValue;
+				pDir = toShip;
 				pDir.y = - gThrustValue;
 			} else {
 				
@@ -62,9 +61,9 @@ public partial class BadJellyScript : MonoBehaviour {
 			}
 		}
 
-		float a = nFrame/2;
-		float b = 1 - a;
-		pMom = pMom * b + pDir * a;
+		float steer = nFrame/2;
+		float keep = 1 - steer;
+		pMom = pMom * keep + pDir * steer;
 	}
 }
 
@@ -111,29 +110,29 @@ public partial class BadRamshipScript : MonoBehaviour {
 	void walk(float nFrame) {
 						//fly randomly around the level:  
 
-		Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
-		bool s = new Vector3(t.x, 0, t.z).magnitude < gAlertValue;
+		Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
+		bool alert = new Vector3(toShip.x, 0, toShip.z).magnitude < gAlertValue;
 		if (pHowLong > pNextMove) {
 			pHowLong = 0;
 			pNextMove = Random.Range(0,5);
 			
-			if (s) {
-				t.Normalize();
-				t *= gThrustValue;
-				pDir = t;
+			if (alert) {
+				toShip.Normalize();
+				toShip *= gThrustValue;
+				pDir = toShip;
 			} else {
 				
 				changedir();
 			}
 		}
 
-		float a = nFrame/2;
-		float b = 1 - a;
-		pMom = pMom * b + pDir * a;
+		float steer = nFrame/2;
+		float keep = 1 - steer;
+		pMom = pMom * keep + pDir * steer;
 		
 						// gravity (but slower)
 
-		if(s) {
+		if(alert) {
 			pMom.y -= nFrame ;
 		}
 	}
@@ -164,11 +163,11 @@ public partial class BadSlomperScript : MonoBehaviour {
 		float dt = Time.deltaTime;
 		//move controller at a directly proportional to how long its been since last called,
 		//                  (which is what deltaTime does)
-		CollisionFlags h = gMyController.Move( pMom * dt );
+		CollisionFlags flags = gMyController.Move( pMom * dt );
 		
 						//apply gravity, air friction and decide steering direction
 		
-		if ( (h & CollisionFlags.Below) != 0 ) {
+		if ( (flags & CollisionFlags.Below) != 0 ) {
 			bounce(dt);
 		} else {
 			fall(dt);
@@ -177,10 +176,10 @@ public partial class BadSlomperScript : MonoBehaviour {
 	
 	void fall(float nFrame) {
 		pMom -= new Vector3(0, nFrame * 40, 0);
-		Vector3 t = gMyModel.localScale;
-		t += (pScale - t) * nFrame;
-		t += (pScale - t) * (nFrame / 2);
-		gMyModel.localScale = t;
+		Vector3 scale = gMyModel.localScale;
+		scale += (pScale - scale) * nFrame;
+		scale += (pScale - scale) * (nFrame / 2);
+		gMyModel.localScale = scale;
 		pFadeMom += (pMom - pFadeMom) * nFrame;
 		pFadeMom += (pMom - pFadeMom) * nFrame;
 		transform.LookAt(transform.position + new Vector3(pFadeMom.x, 0, pFadeMom.z), transform.up);
@@ -207,12 +206,12 @@ public class BadSpinnerScript : MonoBehaviour {
 		pmom = rigidbody.velocity;
 		float dt = Time.deltaTime;
 		pmom *= (1 - dt / 2);
-		Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
-		if (t.magnitude < gAlertValue) {
-			t.y = 0;
-			t.Normalize();
-			float f = (t - transform.forward).magnitude; 
-			if (f < 0.3f) {
+		Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
+		if (toShip.magnitude < gAlertValue) {
+			toShip.y = 0;
+			toShip.Normalize();
+			float aimError = (toShip - transform.forward).magnitude; 
+			if (aimError < 0.3f) {
 				pressed = 55;
 			} else { 
 				pressed = 45;
@@ -339,29 +338,29 @@ public class GameScript : MonoBehaviour {
 		DayAndNight(dt);
 		if(gBadCount <=  gMaxBaddies) {
 			gBadCount++;
-			GameObject b = gBadTypes[Random.Range(0, gBadTypes.Length)];
-			Transform t = gSpawnPoints[Random.Range(0, gSpawnPoints.Length-1)];
-			Instantiate(b, t.position, Quaternion.identity);
+			GameObject badType = gBadTypes[Random.Range(0, gBadTypes.Length)];
+			Transform spawnPoint = gSpawnPoints[Random.Range(0, gSpawnPoints.Length-1)];
+			Instantiate(badType, spawnPoint.position, Quaternion.identity);
 		}
 	}
 	
-	public void AddBaddyType(GameObject vBadType) {
-		GameObject[] a = new GameObject[gBadTypes.Length + 1];
-		gBadTypes.CopyTo(a, 0);
-		a[gBadTypes.Length] = vBadType;
-		gBadTypes = a;
+	public void AddBaddyType(GameObject nBadType) {
+		GameObject[] badTypes = new GameObject[gBadTypes.Length + 1];
+		gBadTypes.CopyTo(badTypes, 0);
+		badTypes[gBadTypes.Length] = nBadType;
+		gBadTypes = badTypes;
 	}
 
 	void DayAndNight(float nFrame) {
 		pColorChange += nFrame * 2;
-		float f = (Mathf.Sin(pColorChange * Mathf.Deg2Rad) + 1) / 2;
-		Color t = Color.Lerp(gDayColor, gNightColor, f);
-		Color u = Color.Lerp(gDayFog, gNightFog, f);
-		Color v = Color.Lerp(gDaySun, gNightSun, f);
-		gSkyBox.material.SetColor("_Tint",  t);
-		RenderSettings.fogColor = u;
-		RenderSettings.ambientLight = u;
-		gSun.color = v;
+		float night = (Mathf.Sin(pColorChange * Mathf.Deg2Rad) + 1) / 2;
+		Color skyColor = Color.Lerp(gDayColor, gNightColor, night);
+		Color fogColor = Color.Lerp(gDayFog, gNightFog, night);
+		Color sunColor = Color.Lerp(gDaySun, gNightSun, night);
+		gSkyBox.material.SetColor("_Tint",  skyColor);
+		RenderSettings.fogColor = fogColor;
+		RenderSettings.ambientLight = fogColor;
+		gSun.color = sunColor;
 		if (pColorChange > 180) {
 			pColorChange -= 360;
 			gDay ++;
@@ -399,11 +398,11 @@ public class MakeSurvivorScript : MonoBehaviour {
 	public int gMax;
 	
 	void Start () {
-		int n = gMin + Random.Range(0, gMax - gMin);
-		Vector3 p = new Vector3(Random.Range(0, gSpread),3,Random.Range(0, gSpread));
+		int count = gMin + Random.Range(0, gMax - gMin);
+		Vector3 offset = new Vector3(Random.Range(0, gSpread),3,Random.Range(0, gSpread));
 		
-		for (int i=0;i<n;i++) {
-			Instantiate(gSurvivors, transform.position + p, Quaternion.identity);
+		for (int i=0;i<count;i++) {
+			Instantiate(gSurvivors, transform.position + offset, Quaternion.identity);
 		}
 	}
 }
@@ -434,11 +433,11 @@ public partial class SurvivorScript : MonoBehaviour {
 		float dt = Time.deltaTime;
 		//move controller at a directly proportional to how long its been since last called,
 		//                  (which is what deltaTime does)
-		CollisionFlags h = gMyController.Move( pMom * dt );
+		CollisionFlags flags = gMyController.Move( pMom * dt );
 		
 						//apply gravity, air friction and decide steering direction
 		
-		if ( (h & CollisionFlags.Below) != 0 ) {
+		if ( (flags & CollisionFlags.Below) != 0 ) {
 			Walk(dt);
 		} else {
 			Fall(dt);
@@ -454,16 +453,16 @@ public partial class SurvivorScript : MonoBehaviour {
 	}
 	
 	void Walk(float nFrame) {
-		Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
+		Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
 		
-		if (t.magnitude < gCloseEnough) {
+		if (toShip.magnitude < gCloseEnough) {
 			RescueSurvivor();
 		} else {
-			if (t.magnitude < gWaitValue) {
+			if (toShip.magnitude < gWaitValue) {
 				//wait and watch for the ship to land... but if it does not:
 				gAnim.CrossFade(gWaving.name);
 				pMom.x = 0; pMom.y = 0;  // stop and...
-				NewTarMom(t);
+				NewTarMom(toShip);
 				transform.LookAt(transform.position + new Vector3(pTarMom.x, 0, pTarMom.z), transform.up);
 			} else {
 				gAnim.CrossFade(gRunning.name);
@@ -478,14 +477,14 @@ public partial class SurvivorScript : MonoBehaviour {
 	
 	void ChangeDir() {
 		pTimer = Random.Range(100f, 300f) / 100f ;
-		Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
-		if (t.magnitude < gAlertValue) {
+		Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
+		if (toShip.magnitude < gAlertValue) {
 			pMom.y = -1;
-			NewTarMom(t);
+			NewTarMom(toShip);
 		} else {
-			float a = Random.Range(-100f, 100f) / 100f ;
-			float b = Random.Range(-100f, 100f) / 100f ;
-			NewTarMom(new Vector3(a, 0, b));
+			float x = Random.Range(-100f, 100f) / 100f ;
+			float z = Random.Range(-100f, 100f) / 100f ;
+			NewTarMom(new Vector3(x, 0, z));
 		}
 	}
 	
