@@ -178,7 +178,7 @@ public class goodyScript : MonoBehaviour
 		}
 
 		pBulletLook +=(transform.position - pBulletLook)*.15f;
-		pCam.transform.LookAt(pBulletLook, new Vector3(0, 1, 0));
+		pCam.transform.LookAt(pBulletLook, Vector3.up);
 	}
 
 	public void Hurt(float nVal)
@@ -246,7 +246,7 @@ public class goodyScript : MonoBehaviour
 	public void AddScore(int nVal)
 	{
 		gScore += nVal;
-		gOldScore += (float)nVal/7.21287f;
+		gOldScore += nVal/7.21287f;
 	}
 
 	void OnGUI ()
@@ -271,18 +271,18 @@ public class goodyScript : MonoBehaviour
 				GUI.DrawTexture(nControlsRect, gFeedbackTex);
 			}
 
-			Rect nHealthBarRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 1), nBarL * pLives / 100, nTOff);
+			Rect nHealthBarRect = new Rect(Screen.width * 0.01f, nTOff, nBarL * pLives / 100, nTOff);
 			GUI.DrawTexture(nHealthBarRect, gHealthBarTex);
-			Rect nSalvageBarRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 3), nBarL * pSalvage / 100, nTOff);
+			Rect nSalvageBarRect = new Rect(Screen.width * 0.01f, nTOff * 3, nBarL * pSalvage / 100, nTOff);
 			GUI.DrawTexture(nSalvageBarRect, gSalvageBarTex);
-			Rect nBulletBarRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 5), nBarL * pBullets / 100, nTOff);
+			Rect nBulletBarRect = new Rect(Screen.width * 0.01f, nTOff * 5, nBarL * pBullets / 100, nTOff);
 			GUI.DrawTexture(nBulletBarRect, gBulletBarTex);
 
-			Rect nHealthSurroundRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 1), nBarL, nTOff);
+			Rect nHealthSurroundRect = new Rect(Screen.width * 0.01f, nTOff, nBarL, nTOff);
 			GUI.DrawTexture(nHealthSurroundRect, gHealthSurroundTex);
-			Rect nSalvageSurroundRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 3), nBarL, nTOff);
+			Rect nSalvageSurroundRect = new Rect(Screen.width * 0.01f, nTOff * 3, nBarL, nTOff);
 			GUI.DrawTexture(nSalvageSurroundRect, gHealthSurroundTex);
-			Rect nBulletSurroundRect = new Rect(Screen.width * 0.01f, (int)(nTOff * 5), nBarL, nTOff);
+			Rect nBulletSurroundRect = new Rect(Screen.width * 0.01f, nTOff * 5, nBarL, nTOff);
 			GUI.DrawTexture(nBulletSurroundRect, gHealthSurroundTex);
 			
 			GUI.Label (nControlsRect, "Score: " + gScore);	
@@ -316,10 +316,10 @@ public class goodyScript : MonoBehaviour
 	{
 		if (transform.position.y < 45)
 		{
-			Vector3 nPos = transform.rotation.eulerAngles;
-			nPos.x = 0;
-			nPos.z = 0;
-			transform.rotation = Quaternion.Euler(nPos);
+			Vector3 nAngles = transform.rotation.eulerAngles;
+			nAngles.x = 0;
+			nAngles.z = 0;
+			transform.rotation = Quaternion.Euler(nAngles);
 			rigidbody.angularVelocity *= 0.8f;
 			pMom *= 0.8f;
 			pMom.y = 5;
