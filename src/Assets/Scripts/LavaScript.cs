@@ -9,10 +9,10 @@ public class LavaScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float t = Time.deltaTime;
-		Vector3 u = goodyScript.gGoodObj.transform.position;
-		if (u.y < transform.position.y + 2 ) {
-			goodyScript.gGoody.Hurt(t * 10);
+		float dt = Time.deltaTime;
+		Vector3 shipPos = goodyScript.gGoodObj.transform.position;
+		if (shipPos.y < transform.position.y + 2 ) {
+			goodyScript.gGoody.Hurt(dt * 10);
 		}
 	}
 }

@@ -33,33 +33,33 @@ public class ThumperScript : MonoBehaviour {
 	
 	void WaitForTrigger(float nFrame) {
 		if ((goodyScript.gGoodObj != null)) {
-			Vector3 t = goodyScript.gGoodObj.transform.position - transform.position;
-			t.y = 0;
-			if (t.magnitude < gAlertValue && !gActivated) {
+			Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
+			toShip.y = 0;
+			if (toShip.magnitude < gAlertValue && !gActivated) {
 				gThumperOns++;
 				gActivated = true;
-				string s =  "Thumper activated. "; 
+				string message =  "Thumper activated. "; 
 				if (gThumperOns == gThumperTots) {
-					s += "All thumpers operating, mining system online!\n Now let's get out of here.";
+					message += "All thumpers operating, mining system online!\n Now let's get out of here.";
 					gAllOn = true;
 					goodyScript.gGoody.AddScore(200);
 				} else {
-					s += (gThumperTots - gThumperOns) + " more to go.";  // a global count comparison to get the job done.
+					message += (gThumperTots - gThumperOns) + " more to go.";  // a global count comparison to get the job done.
 				}
-				goodyScript.Feedback(s);
+				goodyScript.Feedback(message);
 			}
 		}
 	}
 	
 	void Thump(float nFrame) {
-		Vector3 t = gTop.localPosition;
-		if (t.y <= 0) {
+		Vector3 topPos = gTop.localPosition;
+		if (topPos.y <= 0) {
 			gSound.Play();
-			t.y = 0;
+			topPos.y = 0;
 			pVertSpeed = 0.5f;
 		}
 		pVertSpeed -= nFrame;
-		t.y += (pVertSpeed + nFrame);
-		gTop.localPosition = t;
+		topPos.y += (pVertSpeed + nFrame);
+		gTop.localPosition = topPos;
 	}
 }

@@ -16,9 +16,9 @@ public class checkpointscript : MonoBehaviour {
 	}
 	
 	
-	void OnTriggerEnter (Collider nother)
+	void OnTriggerEnter (Collider nOther)
 	{
-		if (nother.transform == goody.transform)
+		if (nOther.transform == goody.transform)
 		{
 			particle.emit = false;
 			plight.enabled = false;
