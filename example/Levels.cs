@@ -15,9 +15,9 @@ public static class Levels
 
 	static void Titles()
 	{
-		TitleScript t = Make("Titles", 0, 0, 0).AddComponent<TitleScript>();
-		t.gGuiSkin = new GUISkin();
-		t.gTitleTex = Art<Texture>("title");
+		TitleScript nTitle = Make("Titles", 0, 0, 0).AddComponent<TitleScript>();
+		nTitle.gGuiSkin = new GUISkin();
+		nTitle.gTitleTex = Art<Texture>("title");
 	}
 
 	// A1 and Site2: the ship starts at the Repair Centre heading +z, along a course that ends at the mothership
@@ -26,36 +26,36 @@ public static class Levels
 		GameObject nShip = Make("Spinner", 0, 0, 0);
 		nShip.AddComponent<Rigidbody>();
 		Ball(nShip, 1, false);
-		goodyScript g = nShip.AddComponent<goodyScript>();
-		g.gGuiSkin = new GUISkin();
-		g.gMesh = nShip.AddComponent<MeshRenderer>();
-		g.gMesh.material = Art<Material>("spinner");
-		g.gDeadMat = Art<Material>("dead");
-		g.pCam = Make("Camera", 0, 3, -10);
-		g.gInsideCam = Part(nShip, "Inside camera", 0, 0, 0).AddComponent<Camera>();
-		g.gBackThruster = Part(nShip, "Back thruster", 0, 0, -1).AddComponent<ParticleEmitter>();
-		g.gLeftThruster = Part(nShip, "Left thruster", -1, 0, 0).AddComponent<ParticleEmitter>();
-		g.gThrustSound = nShip.AddComponent<AudioSource>();
-		g.gCamAlertSound = g.pCam.AddComponent<AudioSource>();
-		g.gHealthBarTex = Art<Texture>("shields");
-		g.gSalvageBarTex = Art<Texture>("salvage");
-		g.gBulletBarTex = Art<Texture>("ammo");
-		g.gHealthSurroundTex = Art<Texture>("bar");
-		g.gFeedbackTex = Art<Texture>("news");
-		g.gFrameTex = Art<Texture>("frame");
-		g.gColEffect = g.pCam.AddComponent<NoiseEffect>();
-		g.gColEffect.enabled = false;
-		g.bulletPrefab = Timed(Prefab("Bullet"), 2);
-		Ball(g.bulletPrefab, 0.5f, true);
-		g.bulletPrefab.AddComponent<bulletScript>();
-		g.gHurtPrefab = Timed(Prefab("Hurt"), 1);
-		g.gGameOver = Prefab("Game over");
-		GameOverScript o = g.gGameOver.AddComponent<GameOverScript>();
-		o.gGuiSkin = new GUISkin();
-		o.gGameOverTex = Art<Texture>("game over");
-		ShadowScript s = Make("Shadow", 0, 0, 0).AddComponent<ShadowScript>();
-		s.gMeAndMyShadow = nShip;
-		s.gUpwards = new Vector3(0, 0.1f, 0);
+		goodyScript nGoody = nShip.AddComponent<goodyScript>();
+		nGoody.gGuiSkin = new GUISkin();
+		nGoody.gMesh = nShip.AddComponent<MeshRenderer>();
+		nGoody.gMesh.material = Art<Material>("spinner");
+		nGoody.gDeadMat = Art<Material>("dead");
+		nGoody.pCam = Make("Camera", 0, 3, -10);
+		nGoody.gInsideCam = Part(nShip, "Inside camera", 0, 0, 0).AddComponent<Camera>();
+		nGoody.gBackThruster = Part(nShip, "Back thruster", 0, 0, -1).AddComponent<ParticleEmitter>();
+		nGoody.gLeftThruster = Part(nShip, "Left thruster", -1, 0, 0).AddComponent<ParticleEmitter>();
+		nGoody.gThrustSound = nShip.AddComponent<AudioSource>();
+		nGoody.gCamAlertSound = nGoody.pCam.AddComponent<AudioSource>();
+		nGoody.gHealthBarTex = Art<Texture>("shields");
+		nGoody.gSalvageBarTex = Art<Texture>("salvage");
+		nGoody.gBulletBarTex = Art<Texture>("ammo");
+		nGoody.gHealthSurroundTex = Art<Texture>("bar");
+		nGoody.gFeedbackTex = Art<Texture>("news");
+		nGoody.gFrameTex = Art<Texture>("frame");
+		nGoody.gColEffect = nGoody.pCam.AddComponent<NoiseEffect>();
+		nGoody.gColEffect.enabled = false;
+		nGoody.bulletPrefab = Timed(Prefab("Bullet"), 2);
+		Ball(nGoody.bulletPrefab, 0.5f, true);
+		nGoody.bulletPrefab.AddComponent<bulletScript>();
+		nGoody.gHurtPrefab = Timed(Prefab("Hurt"), 1);
+		nGoody.gGameOver = Prefab("Game over");
+		GameOverScript nGameOver = nGoody.gGameOver.AddComponent<GameOverScript>();
+		nGameOver.gGuiSkin = new GUISkin();
+		nGameOver.gGameOverTex = Art<Texture>("game over");
+		ShadowScript nShadow = Make("Shadow", 0, 0, 0).AddComponent<ShadowScript>();
+		nShadow.gMeAndMyShadow = nShip;
+		nShadow.gUpwards = new Vector3(0, 0.1f, 0);
 
 		Station(Make("Repair Centre", 0, 0, 0).AddComponent<RepairShopScript>(), 12);
 		for (int i = 20; i < 70; i += 5)
@@ -63,105 +63,105 @@ public static class Levels
 			Salvage(Make("Salvage", 0, 0, i));
 		}
 		Station(Make("Ammo Converter", 0, 0, 90).AddComponent<RearmShopScript>(), 12);
-		MakeSurvivorScript m = Make("Survivor spawner", 10, 0, 130).AddComponent<MakeSurvivorScript>();
-		m.gSurvivors = Prefab("Survivor");
-		m.gSpread = 10;
-		m.gMin = 2;
-		m.gMax = 5;
-		SurvivorScript v = m.gSurvivors.AddComponent<SurvivorScript>();
-		v.gAnim = m.gSurvivors.AddComponent<Animation>();
-		v.gRunning = Art<AnimationClip>("running");
-		v.gWaving = Art<AnimationClip>("waving");
-		v.gMyController = Controller(m.gSurvivors, 0.5f);
-		v.gThrustValue = 5;
-		v.gAlertValue = 40;
-		v.gWaitValue = 10;
-		v.gCloseEnough = 4;
+		MakeSurvivorScript nSpawner = Make("Survivor spawner", 10, 0, 130).AddComponent<MakeSurvivorScript>();
+		nSpawner.gSurvivors = Prefab("Survivor");
+		nSpawner.gSpread = 10;
+		nSpawner.gMin = 2;
+		nSpawner.gMax = 5;
+		SurvivorScript nSurvivor = nSpawner.gSurvivors.AddComponent<SurvivorScript>();
+		nSurvivor.gAnim = nSpawner.gSurvivors.AddComponent<Animation>();
+		nSurvivor.gRunning = Art<AnimationClip>("running");
+		nSurvivor.gWaving = Art<AnimationClip>("waving");
+		nSurvivor.gMyController = Controller(nSpawner.gSurvivors, 0.5f);
+		nSurvivor.gThrustValue = 5;
+		nSurvivor.gAlertValue = 40;
+		nSurvivor.gWaitValue = 10;
+		nSurvivor.gCloseEnough = 4;
 		Thumper(6, 170);
 		Thumper(-6, 200);
 		Make("Mine wheel", 30, 0, 185).AddComponent<MineWheelScript>();
-		GameObject d = Make("Destroyed spinner", 15, 0, 240);
-		d.AddComponent<Rigidbody>();
-		d.AddComponent<DeadSpinnerScript>();
-		GameObject c = Make("Checkpoint", 0, 0, 270);
-		Ball(c, 4, true);
-		checkpointscript k = c.AddComponent<checkpointscript>();
-		k.goody = nShip;
-		k.particle = c.AddComponent<ParticleEmitter>();
-		k.plight = c.AddComponent<Light>();
+		GameObject nWreck = Make("Destroyed spinner", 15, 0, 240);
+		nWreck.AddComponent<Rigidbody>();
+		nWreck.AddComponent<DeadSpinnerScript>();
+		GameObject nCheckpoint = Make("Checkpoint", 0, 0, 270);
+		Ball(nCheckpoint, 4, true);
+		checkpointscript nCheckScript = nCheckpoint.AddComponent<checkpointscript>();
+		nCheckScript.goody = nShip;
+		nCheckScript.particle = nCheckpoint.AddComponent<ParticleEmitter>();
+		nCheckScript.plight = nCheckpoint.AddComponent<Light>();
 		Station(Make("Mothership", 0, 50, 310).AddComponent<MotherShipScript>(), 20);
 		Make("Planet", 0, 300, 1000).AddComponent<PlanetScript>();
 		for (int i = -1; i <= 1; i += 2)
 		{
-			GameObject u = Make("Mushroom", 15 * i, 0, 50 + 60 * i);
-			u.AddComponent<Rigidbody>();
-			u.AddComponent<MushScript>();
+			GameObject nMushroom = Make("Mushroom", 15 * i, 0, 50 + 60 * i);
+			nMushroom.AddComponent<Rigidbody>();
+			nMushroom.AddComponent<MushScript>();
 		}
 		Make("Lava", -30, -9, 0).AddComponent<LavaScript>();
 
-		GameScript w = Make("Game", 0, 0, 0).AddComponent<GameScript>();
-		w.gSkyBox = g.pCam.AddComponent<Skybox>();
-		w.gSkyBox.material = Art<Material>("sky");
-		w.gSun = Make("Sun", 0, 100, 0).AddComponent<Light>();
-		w.gGoody = nShip;
-		w.gDayColor = new Color(0.5f, 0.6f, 0.9f);
-		w.gNightColor = new Color(0.05f, 0.05f, 0.2f);
-		w.gDayFog = new Color(0.7f, 0.6f, 0.5f);
-		w.gNightFog = new Color(0.1f, 0.1f, 0.2f);
-		w.gDaySun = new Color(1, 0.95f, 0.8f);
-		w.gNightSun = new Color(0.2f, 0.2f, 0.4f);
-		w.gMaxBaddies = 20;
-		w.gSpawnPoints = new Transform[] { Make("Spawn", 60, 5, 100).transform, Make("Spawn", -60, 5, 150).transform, Make("Spawn", 60, 5, 220).transform, Make("Spawn", -60, 5, 280).transform };
+		GameScript nGame = Make("Game", 0, 0, 0).AddComponent<GameScript>();
+		nGame.gSkyBox = nGoody.pCam.AddComponent<Skybox>();
+		nGame.gSkyBox.material = Art<Material>("sky");
+		nGame.gSun = Make("Sun", 0, 100, 0).AddComponent<Light>();
+		nGame.gGoody = nShip;
+		nGame.gDayColor = new Color(0.5f, 0.6f, 0.9f);
+		nGame.gNightColor = new Color(0.05f, 0.05f, 0.2f);
+		nGame.gDayFog = new Color(0.7f, 0.6f, 0.5f);
+		nGame.gNightFog = new Color(0.1f, 0.1f, 0.2f);
+		nGame.gDaySun = new Color(1, 0.95f, 0.8f);
+		nGame.gNightSun = new Color(0.2f, 0.2f, 0.4f);
+		nGame.gMaxBaddies = 20;
+		nGame.gSpawnPoints = new Transform[] { Make("Spawn", 60, 5, 100).transform, Make("Spawn", -60, 5, 150).transform, Make("Spawn", 60, 5, 220).transform, Make("Spawn", -60, 5, 280).transform };
 		GameObject nBit = Salvage(Prefab("Salvage bit"));
 		GameObject nSplat = Timed(Prefab("Splat"), 3);
-		splatscript p = nSplat.AddComponent<splatscript>();
-		p.gHowMany = 3;
-		p.gWhatBit = nBit;
-		p.gHowHard = 10;
+		splatscript nSplatScript = nSplat.AddComponent<splatscript>();
+		nSplatScript.gHowMany = 3;
+		nSplatScript.gWhatBit = nBit;
+		nSplatScript.gHowHard = 10;
 
-		w.gJellyBirds = Enemy("JellyBird", nSplat, 2, 10);
-		BadJellyScript j = w.gJellyBirds.AddComponent<BadJellyScript>();
-		j.gMyModel = Part(w.gJellyBirds, "Model", 0, 0, 0).transform;
-		j.gMyController = Controller(w.gJellyBirds, 1.5f);
-		j.gThrustValue = 8;
-		j.gAlertValue = 30;
-		Touch(w.gJellyBirds);
-		w.gSlompers = Enemy("Slomper", nSplat, 4, 20);
-		BadSlomperScript l = w.gSlompers.AddComponent<BadSlomperScript>();
-		l.gMyModel = Part(w.gSlompers, "Model", 0, 0, 0).transform;
-		l.gMyModel.localScale = new Vector3(2, 2, 2);
-		l.gMyAudio = w.gSlompers.AddComponent<AudioSource>();
-		l.gMyController = Controller(w.gSlompers, 1.5f);
-		l.gThrustValue = 15;
-		l.gAlertValue = 40;
-		Touch(w.gSlompers);
-		w.gRamShips = Enemy("RamShip", nSplat, 3, 30);
-		BadRamshipScript r = w.gRamShips.AddComponent<BadRamshipScript>();
-		r.gMyController = Controller(w.gRamShips, 1.5f);
-		r.gThrustValue = 20;
-		r.gAlertValue = 50;
-		Touch(w.gRamShips);
-		w.gMines = Enemy("Mine", nSplat, 3, 40);
-		w.gMines.AddComponent<Rigidbody>();
-		Ball(w.gMines, 1.5f, false);
-		BadSpinnerScript n = w.gMines.AddComponent<BadSpinnerScript>();
-		n.gThrustValue = 20;
-		n.gAlertValue = 40;
-		Touch(Part(w.gMines, "Front tine", 0, 0, 2));
+		nGame.gJellyBirds = Enemy("JellyBird", nSplat, 2, 10);
+		BadJellyScript nJelly = nGame.gJellyBirds.AddComponent<BadJellyScript>();
+		nJelly.gMyModel = Part(nGame.gJellyBirds, "Model", 0, 0, 0).transform;
+		nJelly.gMyController = Controller(nGame.gJellyBirds, 1.5f);
+		nJelly.gThrustValue = 8;
+		nJelly.gAlertValue = 30;
+		Touch(nGame.gJellyBirds);
+		nGame.gSlompers = Enemy("Slomper", nSplat, 4, 20);
+		BadSlomperScript nSlomper = nGame.gSlompers.AddComponent<BadSlomperScript>();
+		nSlomper.gMyModel = Part(nGame.gSlompers, "Model", 0, 0, 0).transform;
+		nSlomper.gMyModel.localScale = new Vector3(2, 2, 2);
+		nSlomper.gMyAudio = nGame.gSlompers.AddComponent<AudioSource>();
+		nSlomper.gMyController = Controller(nGame.gSlompers, 1.5f);
+		nSlomper.gThrustValue = 15;
+		nSlomper.gAlertValue = 40;
+		Touch(nGame.gSlompers);
+		nGame.gRamShips = Enemy("RamShip", nSplat, 3, 30);
+		BadRamshipScript nRamship = nGame.gRamShips.AddComponent<BadRamshipScript>();
+		nRamship.gMyController = Controller(nGame.gRamShips, 1.5f);
+		nRamship.gThrustValue = 20;
+		nRamship.gAlertValue = 50;
+		Touch(nGame.gRamShips);
+		nGame.gMines = Enemy("Mine", nSplat, 3, 40);
+		nGame.gMines.AddComponent<Rigidbody>();
+		Ball(nGame.gMines, 1.5f, false);
+		BadSpinnerScript nMine = nGame.gMines.AddComponent<BadSpinnerScript>();
+		nMine.gThrustValue = 20;
+		nMine.gAlertValue = 40;
+		Touch(Part(nGame.gMines, "Front tine", 0, 0, 2));
 	}
 
 	static GameObject Make(string nName, float nX, float nY, float nZ)
 	{
-		GameObject o = new GameObject(nName);
-		o.transform.position = new Vector3(nX, nY, nZ);
-		return o;
+		GameObject nObject = new GameObject(nName);
+		nObject.transform.position = new Vector3(nX, nY, nZ);
+		return nObject;
 	}
 
 	static GameObject Part(GameObject nParent, string nName, float nX, float nY, float nZ)
 	{
-		GameObject o = Make(nName, nX, nY, nZ);
-		o.transform.parent = nParent.transform;
-		return o;
+		GameObject nObject = Make(nName, nX, nY, nZ);
+		nObject.transform.parent = nParent.transform;
+		return nObject;
 	}
 
 	static GameObject Prefab(string nName)
@@ -176,16 +176,16 @@ public static class Levels
 
 	static void Ball(GameObject nObject, float nRadius, bool nTrigger)
 	{
-		Collider c = nObject.AddComponent<Collider>();
-		c.radius = nRadius;
-		c.isTrigger = nTrigger;
+		Collider nCollider = nObject.AddComponent<Collider>();
+		nCollider.radius = nRadius;
+		nCollider.isTrigger = nTrigger;
 	}
 
 	static CharacterController Controller(GameObject nObject, float nRadius)
 	{
-		CharacterController c = nObject.AddComponent<CharacterController>();
-		c.radius = nRadius;
-		return c;
+		CharacterController nController = nObject.AddComponent<CharacterController>();
+		nController.radius = nRadius;
+		return nController;
 	}
 
 	static GameObject Timed(GameObject nObject, float nLifetime)
@@ -196,38 +196,38 @@ public static class Levels
 
 	static GameObject Salvage(GameObject nObject)
 	{
-		SalvageScript s = nObject.AddComponent<SalvageScript>();
-		s.gMyRigidbody = nObject.AddComponent<Rigidbody>();
-		s.gCloseEnough = 3;
+		SalvageScript nSalvage = nObject.AddComponent<SalvageScript>();
+		nSalvage.gMyRigidbody = nObject.AddComponent<Rigidbody>();
+		nSalvage.gCloseEnough = 3;
 		return nObject;
 	}
 
 	// the Repair Centre, the Ammo Converter and the mothership each have a light, a sound and a reach
 	static void Station(MonoBehaviour nStation, float nCloseEnough)
 	{
-		dynamic d = nStation;
-		d.gLight = nStation.gameObject.AddComponent<Light>();
-		d.gAudio = nStation.gameObject.AddComponent<AudioSource>();
-		d.gCloseEnough = nCloseEnough;
+		dynamic nScript = nStation;
+		nScript.gLight = nStation.gameObject.AddComponent<Light>();
+		nScript.gAudio = nStation.gameObject.AddComponent<AudioSource>();
+		nScript.gCloseEnough = nCloseEnough;
 	}
 
 	static void Thumper(float nX, float nZ)
 	{
-		ThumperScript t = Make("Thumper", nX, 0, nZ).AddComponent<ThumperScript>();
-		t.gBase = Part(t.gameObject, "Base", 0, 0, 0).transform;
-		t.gTop = Part(t.gameObject, "Top", 0, 0, 0).transform;
-		t.gSound = t.gameObject.AddComponent<AudioSource>();
-		t.gAlertValue = 10;
+		ThumperScript nThumper = Make("Thumper", nX, 0, nZ).AddComponent<ThumperScript>();
+		nThumper.gBase = Part(nThumper.gameObject, "Base", 0, 0, 0).transform;
+		nThumper.gTop = Part(nThumper.gameObject, "Top", 0, 0, 0).transform;
+		nThumper.gSound = nThumper.gameObject.AddComponent<AudioSource>();
+		nThumper.gAlertValue = 10;
 	}
 
 	static GameObject Enemy(string nName, GameObject nSplat, float nArmour, int nScore)
 	{
-		GameObject o = Prefab(nName);
-		BaddyScript b = o.AddComponent<BaddyScript>();
-		b.deathPrefab = nSplat;
-		b.gArmour = nArmour;
-		b.gScoreUp = nScore;
-		return o;
+		GameObject nEnemy = Prefab(nName);
+		BaddyScript nBaddy = nEnemy.AddComponent<BaddyScript>();
+		nBaddy.deathPrefab = nSplat;
+		nBaddy.gArmour = nArmour;
+		nBaddy.gScoreUp = nScore;
+		return nEnemy;
 	}
 
 	static void Touch(GameObject nObject)

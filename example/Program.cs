@@ -30,13 +30,13 @@ public static class Program
 
 	public static void Do(string nLine)
 	{
-		string[] n = nLine.Trim().Split(' ', 2);
-		string nArg = n.Length > 1 ? n[1] : "";
-		switch (n[0])
+		string[] nWords = nLine.Trim().Split(' ', 2);
+		string nArg = nWords.Length > 1 ? nWords[1] : "";
+		switch (nWords[0])
 		{
 			case "wait":
 			case "hold":
-				Input.gSpace = n[0] == "hold";
+				Input.gSpace = nWords[0] == "hold";
 				for (int i = (int)Math.Round(float.Parse(nArg, CultureInfo.InvariantCulture) / Time.deltaTime); i > 0; i--)
 				{
 					Frame();
@@ -80,12 +80,12 @@ public static class Program
 		string nScreen = string.Format(CultureInfo.InvariantCulture, "== {0:0.00} s, {1}x{2}, {3} ==\n", Time.time, Screen.width, Screen.height, QualitySettings.currentLevel);
 		if (goodyScript.gGoodObj)
 		{
-			Transform t = goodyScript.gGoodObj.transform;
-			nScreen += string.Format(CultureInfo.InvariantCulture, "view: ship at {0} heading {1:0}{2}\n", t.position, t.rotation.eulerAngles.y, goodyScript.gGoody.gColEffect.enabled ? ", noise" : "");
-			foreach (BaddyScript b in Player.Find<BaddyScript>())
+			Transform nShip = goodyScript.gGoodObj.transform;
+			nScreen += string.Format(CultureInfo.InvariantCulture, "view: ship at {0} heading {1:0}{2}\n", nShip.position, nShip.rotation.eulerAngles.y, goodyScript.gGoody.gColEffect.enabled ? ", noise" : "");
+			foreach (BaddyScript nBaddy in Player.Find<BaddyScript>())
 			{
-				Vector3 d = b.transform.position - t.position;
-				if (d.magnitude < 40) nScreen += string.Format(CultureInfo.InvariantCulture, "view: {0} {1:0} away, heading {2:0}\n", b.gameObject.name, d.magnitude, (Math.Atan2(d.x, d.z) * 180 / Math.PI + 360) % 360);
+				Vector3 nOffset = nBaddy.transform.position - nShip.position;
+				if (nOffset.magnitude < 40) nScreen += string.Format(CultureInfo.InvariantCulture, "view: {0} {1:0} away, heading {2:0}\n", nBaddy.gameObject.name, nOffset.magnitude, (Math.Atan2(nOffset.x, nOffset.z) * 180 / Math.PI + 360) % 360);
 			}
 		}
 		nScreen += Player.gScreen;
