@@ -32,7 +32,7 @@ public class ThumperScript : MonoBehaviour {
 	}
 	
 	void WaitForTrigger(float nFrame) {
-		if ((goodyScript.gGoodObj != null)) {
+		if (goodyScript.gGoodObj != null) {
 			Vector3 toShip = goodyScript.gGoodObj.transform.position - transform.position;
 			toShip.y = 0;
 			if (toShip.magnitude < gAlertValue && !gActivated) {
